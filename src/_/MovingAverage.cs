@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace 귤
+{
+    public class MovingAverage
+    {
+        private float[] samples;
+        private int nextIndex;
+        /// <summary>
+        /// Every slot starts at 0, so until a samples have been added the average is pulled toward
+        /// zero. a must be positive.
+        /// </summary>
+        public MovingAverage(int a)
+        {
+            samples = new float[a];        
+        }
+
+        public void Add(float a)
+        {
+            samples[nextIndex] = a;
+            nextIndex = (nextIndex + 1) % samples.Length;
+        }
+
+        public float GetAverage()
+        {
+            float sum = 0;
+            for (int i = 0; i < samples.Length; i++)
+            {
+                sum = sum + samples[i];
+            }
+            sum /= samples.Length;
+
+            return sum;
+        }
+    }
+}
