@@ -81,7 +81,7 @@ public class RtmPlayerSync : MonoBehaviour
 
         // Only the entity that passes this check sends its state; every other copy only receives
         // and interpolates.
-        if (netEntity.귤)
+        if (netEntity.isOwner)
         {
             StartCoroutine(SendRoutine());
         }
@@ -198,7 +198,7 @@ public class RtmPlayerSync : MonoBehaviour
     {
         // The local car derives flags from its own state; remote copies return the last received
         // flags.
-        if (netEntity.귤)
+        if (netEntity.isOwner)
         {
             EnRtmPlayerSyncFlag flags = EnRtmPlayerSyncFlag.NONE;
 
@@ -227,7 +227,7 @@ public class RtmPlayerSync : MonoBehaviour
 
     public float GetGaugeValue()
     {
-        if (null != netEntity && netEntity.귤)
+        if (null != netEntity && netEntity.isOwner)
         {
             float value = 0;
 
@@ -242,7 +242,7 @@ public class RtmPlayerSync : MonoBehaviour
 
     public float GetRaceTime() 
     {
-        if (null != netEntity && netEntity.귤)
+        if (null != netEntity && netEntity.isOwner)
             return (GameManager.귤().긎());
         return receivedTime;
     }
@@ -256,7 +256,7 @@ public class RtmPlayerSync : MonoBehaviour
         }
 
         // The local car is driven by physics, so only remote copies are smoothed here.
-        if (netEntity.귤)
+        if (netEntity.isOwner)
             return;
 
         // lerpTime reaches 1 about 0.33 s after a packet, and the rotation then holds at the

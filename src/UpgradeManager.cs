@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using 귤;
+using GameCore;
 
 public class UpgradeManager : MonoBehaviour
 {   
@@ -67,16 +68,16 @@ public class UpgradeManager : MonoBehaviour
         {
             CarUpgradePack pack = upgradePacks[a];
             // Buying needs money at least equal to the price; equal money leaves exactly zero.
-            if (긍.귒() >= pack.acj)
+            if (GameSettings.GetMoney() >= pack.acj)
             {
                 pack.귤(b);
-                긍.귤(긍.귒() - pack.acj);                
+                GameSettings.SetMoney(GameSettings.GetMoney() - pack.acj);                
 
                 // The owned list stays free of duplicates, so buying the same pack again charges
                 // again without adding a second entry.
-                if (!긍.긭().Contains(a))
+                if (!GameSettings.GetOwnedItems().Contains(a))
                 {
-                    긍.긭().Add(a);
+                    GameSettings.GetOwnedItems().Add(a);
                 }
                 return true;
             }
@@ -91,7 +92,7 @@ public class UpgradeManager : MonoBehaviour
     List<string> GetOwnedPacks(string a)
     {        
         List<string> result = new List<string>();
-        foreach (string Key in 긍.긭())
+        foreach (string Key in GameSettings.GetOwnedItems())
         {
             if (String.Compare(a, 0, Key, 0, a.Length) == 0)
             {

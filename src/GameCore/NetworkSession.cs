@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using 귤;
 
 namespace GameCore
 {

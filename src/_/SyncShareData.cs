@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using 귤;
+using GameCore;
 
 namespace 귤
 {
@@ -53,7 +54,7 @@ namespace 귤
         }
 
         /// <summary>
-        /// Applies every parsed key in dictionary order, then calls 긍.긏 once at the end. Keys other
+        /// Applies every parsed key in dictionary order, then calls GameSettings.Save once at the end. Keys other
         /// than these five are kept but ignored.
         /// </summary>
         static public void Apply()
@@ -62,27 +63,27 @@ namespace 귤
             {
                 if (pair.Key == "5")
                 {                    
-                    긍.귤(길.귤(pair.Value, 36363636));
+                    GameSettings.SetMoney(길.귤(pair.Value, 36363636));
                 }
                 else if (pair.Key == "6")
                 {                    
-                    긍.귤(길.금(pair.Value));
+                    GameSettings.SetOwnedVehicles(길.금(pair.Value));
                 }
                 else if (pair.Key == "7")
                 {
-                    긍.궼(길.금(pair.Value));
+                    GameSettings.SetOwnedItems(길.금(pair.Value));
                 }
                 else if (pair.Key == "11")
                 {                    
-                    긍.궼(길.귤(pair.Value, 0));
+                    GameSettings.SetRating(길.귤(pair.Value, 0));
                 }
 
                 else if (pair.Key == "13")
                 {                    
-                    긍.금(길.귤(pair.Value, 0));
+                    GameSettings.SetRaceCount(길.귤(pair.Value, 0));
                 }
             }
-            긍.긏();
+            GameSettings.Save();
         }
 
         static public byte[] Serialize()
@@ -92,15 +93,15 @@ namespace 귤
                 
             // Keys must match those read in Apply. Key 5 is written without the second argument
             // passed when parsing.
-            builder.AppendFormat("{0}:{1}", "5", 길.귤(긍.귒()));
+            builder.AppendFormat("{0}:{1}", "5", 길.귤(GameSettings.GetMoney()));
             builder.Append("!");
-            builder.AppendFormat("{0}:{1}", "6", 길.귤(긍.긜()));
+            builder.AppendFormat("{0}:{1}", "6", 길.귤(GameSettings.GetOwnedVehicles()));
             builder.Append("!");
-            builder.AppendFormat("{0}:{1}", "7", 길.귤(긍.긭()));
+            builder.AppendFormat("{0}:{1}", "7", 길.귤(GameSettings.GetOwnedItems()));
             builder.Append("!");
-            builder.AppendFormat("{0}:{1}", "11", 길.귤(긍.귛()));
+            builder.AppendFormat("{0}:{1}", "11", 길.귤(GameSettings.GetRating()));
             builder.Append("!");
-            builder.AppendFormat("{0}:{1}", "13", 길.귤(긍.긛()));
+            builder.AppendFormat("{0}:{1}", "13", 길.귤(GameSettings.GetRaceCount()));
 
             String sTemp                         = builder.ToString();
             

@@ -1,0 +1,25 @@
+namespace 귤
+{
+    /// <summary>
+    /// A peer of the match, under the id the multiplayer service gives it.
+    /// </summary>
+    public class 귚
+    {
+        public readonly string id;
+        readonly bool isLocal;
+
+        public 귚(string a, bool b)
+        {
+            id = a;
+            isLocal = b;
+        }
+
+        /// <summary>
+        /// True for this device's own peer.
+        /// </summary>
+        public bool 금()
+        {
+            return isLocal;
+        }
+    }
+}

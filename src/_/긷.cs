@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using GameCore;
+
+namespace 귤
+{
+    /// <summary>
+    /// The registry of RtmViews by view id: sends their syncs through NetworkSession's client and
+    /// hands each received one to the view of its id.
+    /// </summary>
+    public class 긷
+    {
+        static 긷 instance;
+
+        Dictionary<byte, RtmView> views = new Dictionary<byte, RtmView>();
+
+        static public 긷 궼()
+        {
+            if (null == instance)
+            {
+                instance = new 긷();
+            }
+            return instance;
+        }
+
+        public void 귤(RtmView a)
+        {
+            views[a.GetViewId()] = a;
+        }
+
+        public void 귤(bool a, 긑 b, byte c)
+        {
+            NetworkSession.GetClient().귤(a, b, c);
+        }
+
+        public void Dispatch(bool reliable, string sender, 귿 message, byte viewId)
+        {
+            RtmView view;
+            if (views.TryGetValue(viewId, out view))
+            {
+                view.DispatchSync(reliable, sender, message);
+            }
+        }
+    }
+}
