@@ -51,7 +51,7 @@ namespace UnityEngine
             Broadcast(scripts, "Update");
             foreach (Routine routine in due)
             {
-                if (Time.time >= routine.resumeAt && routine.owner.gameObject.components.Contains(routine.owner) && routine.owner.gameObject.activeInHierarchy)
+                if (Time.time >= routine.resumeAt && Alive(routine.owner))
                     Step(routine);
             }
             foreach (MonoBehaviour script in scripts)
@@ -64,7 +64,10 @@ namespace UnityEngine
             Broadcast(scripts, "OnPostRender");
         }
 
-        static bool Runs(MonoBehaviour script) => script.enabled && script.gameObject.components.Contains(script) && script.gameObject.activeInHierarchy;
+        /// <summary>Not destroyed, and on an active object: coroutines go on even while the script is disabled.</summary>
+        static bool Alive(MonoBehaviour script) => script.gameObject.components.Contains(script) && script.gameObject.activeInHierarchy;
+
+        static bool Runs(MonoBehaviour script) => script.enabled && Alive(script);
 
         static void Broadcast(List<MonoBehaviour> scripts, string message)
         {
