@@ -38,7 +38,7 @@ public class Indicator : MonoBehaviour
 		}
 		else
 		{
-			float fraction = Mathf.Abs(value) / valueRange + minValue;
+			float fraction = (Mathf.Abs(value) - minValue) / valueRange;
 			// With the default limits and minValue 0, value 125 gives 0.5 * 240 - 120 = 0. The
 			// angle is negated so that higher values turn the needle clockwise.
 			float rotation = fraction * angleRange + minAngle;

@@ -39,14 +39,16 @@ public class SceneScriptTests : SceneTest
     }
 
     [Theory]
-    [InlineData(false, 187.5f, 300f)]
-    [InlineData(true, 187.5f, 180f)]
-    public void IndicatorTurnsNeedleForValue(bool inverted, float value, float angle)
+    [InlineData(false, 0f, 187.5f, 300f)]
+    [InlineData(false, 50f, 50f, 120f)]
+    [InlineData(true, 0f, 187.5f, 180f)]
+    public void IndicatorTurnsNeedleForValue(bool inverted, float minValue, float value, float angle)
     {
         GameObject go = Make("gauge");
         Indicator indicator = go.AddComponent<Indicator>();
         indicator.needle = Make("needle", go).transform;
         indicator.inverted = inverted;
+        indicator.minValue = minValue;
         indicator.value = value;
         Run(1);
         Assert.Equal(angle, indicator.needle.localEulerAngles.z, 2);
