@@ -7,17 +7,17 @@ namespace 귤
         private float[] samples;
         private int nextIndex;
         /// <summary>
-        /// Every slot starts at 0, so until a samples have been added the average is pulled toward
-        /// zero. a must be positive.
+        /// Every slot starts at 0, so until size samples have been added the average is pulled
+        /// toward zero. size must be positive.
         /// </summary>
-        public MovingAverage(int a)
+        public MovingAverage(int size)
         {
-            samples = new float[a];        
+            samples = new float[size];
         }
 
-        public void Add(float a)
+        public void Add(float sample)
         {
-            samples[nextIndex] = a;
+            samples[nextIndex] = sample;
             nextIndex = (nextIndex + 1) % samples.Length;
         }
 
