@@ -9,8 +9,8 @@ public class CarUpgradePack : MonoBehaviour
 	public UpgradeManager.EnUpgradeType type;
 	public float amount;
 	
-	public void 귤(RoarCar a)
+	public void 귤(RoarCar car)
 	{
-		a.upgrades[(int)type] += amount;
+		car.upgrades[(int)type] += amount;
 	}
 }

@@ -32,9 +32,9 @@ public class GameManager : MonoBehaviour
 		return raceTime;
 	}
 	
-	public void 금(int a)
+	public void 금(int value)
 	{
-		gameEvent = a;
+		gameEvent = value;
 		gameEventReceived = true;
 	}
 	

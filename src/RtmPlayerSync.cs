@@ -134,13 +134,13 @@ public class RtmPlayerSync : MonoBehaviour
     /// <summary>
     /// Other sync types share the same view listener, so the type byte is checked before the cast.
     /// </summary>
-    void OnSyncReceived(bool a, string b, 귤.귿 c)
+    void OnSyncReceived(bool reliable, string sender, 귤.귿 message)
     {
-        byte syncType = c.귤();
+        byte syncType = message.귤();
         if (syncType != SyncTypePlayer)
             return;
 
-        귤.긑 data = (귤.긑)c;
+        귤.긑 data = (귤.긑)message;
 
         ApplySyncData(data);
     }
@@ -175,10 +175,10 @@ public class RtmPlayerSync : MonoBehaviour
         return data;
     }
 
-    void ApplySyncData(귤.긑 a)
+    void ApplySyncData(귤.긑 data)
     {        
-        Vector3    position = new Vector3(a.궼, a.금, a.긜);
-        Vector3    rotation = new Vector3(a.긭, a.귲, a.긥);
+        Vector3    position = new Vector3(data.궼, data.금, data.긜);
+        Vector3    rotation = new Vector3(data.긭, data.귲, data.긥);
 
         // Each packet restarts the rotation blend from the current pose, so a late packet never
         // snaps the car back.
@@ -189,9 +189,9 @@ public class RtmPlayerSync : MonoBehaviour
         targetRotation = Quaternion.Euler(rotation);
         startRotation = cachedTransform.localRotation;
 
-        receivedFlags = (EnRtmPlayerSyncFlag)a.ayt;
-        receivedGauge = a.귒;
-        receivedTime = a.ays;
+        receivedFlags = (EnRtmPlayerSyncFlag)data.ayt;
+        receivedGauge = data.귒;
+        receivedTime = data.ays;
     }
 
     EnRtmPlayerSyncFlag GetFlags()
@@ -267,10 +267,10 @@ public class RtmPlayerSync : MonoBehaviour
     }
 
     /// <summary>
-    /// True only when every bit of a is set; passing NONE always returns true.
+    /// True only when every bit of flag is set; passing NONE always returns true.
     /// </summary>
-    public bool HasFlag(EnRtmPlayerSyncFlag a)
+    public bool HasFlag(EnRtmPlayerSyncFlag flag)
     {
-        return (GetFlags() & a) == a;
+        return (GetFlags() & flag) == flag;
     }
 }

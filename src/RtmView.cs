@@ -22,9 +22,9 @@ public class RtmView : MonoBehaviour
     /// Registers the view elsewhere whenever its id is set, so the id must be set before that
     /// registration uses it.
     /// </summary>
-    public void SetViewId(byte a)
+    public void SetViewId(byte id)
     {
-        viewId = a;
+        viewId = id;
 
         귤.긷.궼().귤(this);
     }
@@ -34,19 +34,19 @@ public class RtmView : MonoBehaviour
         return viewId;
     }
 
-    public void AddSyncListener(귤.긋 a)
+    public void AddSyncListener(귤.긋 listener)
     {
-        onSyncReceived += a;
+        onSyncReceived += listener;
     }
 
-    public void RemoveSyncListener(귤.긋 a)
+    public void RemoveSyncListener(귤.긋 listener)
     {
-        onSyncReceived -= a;
+        onSyncReceived -= listener;
     }
 
-    public void SetLoadData(귤.귚 a)
+    public void SetLoadData(귤.귚 value)
     {
-        loadData = a;
+        loadData = value;
     }
 
     public 귤.귚 GetLoadData()
@@ -57,11 +57,11 @@ public class RtmView : MonoBehaviour
     /// <summary>
     /// Listeners can unsubscribe on destroy, so the delegate may be null here.
     /// </summary>
-    public void DispatchSync(bool a, string b, 귤.귿 c)
+    public void DispatchSync(bool reliable, string sender, 귤.귿 message)
     {
         if (null != onSyncReceived)
         {            
-            onSyncReceived(a, b, c);
+            onSyncReceived(reliable, sender, message);
         }
     }
 
@@ -72,8 +72,8 @@ public class RtmView : MonoBehaviour
     /// <summary>
     /// The view id is attached to every send so receivers can route the data to the matching view.
     /// </summary>
-    public void Send(귤.긑 a)
+    public void Send(귤.긑 data)
     {
-        귤.긷.궼().귤(false, a, GetViewId());
+        귤.긷.궼().귤(false, data, GetViewId());
     }
 }

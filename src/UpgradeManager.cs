@@ -31,9 +31,9 @@ public class UpgradeManager : MonoBehaviour
 
         List<CarUpgradePack> packs = new List<CarUpgradePack>();
         GetComponentsInChildren(packs);
-        foreach (CarUpgradePack Temp in packs)
+        foreach (CarUpgradePack pack in packs)
         {
-            upgradePacks.Add(Temp.gameObject.name, Temp);
+            upgradePacks.Add(pack.gameObject.name, pack);
         }
     }
 
@@ -41,9 +41,9 @@ public class UpgradeManager : MonoBehaviour
 	
 	}
 
-    static void SetInstance(UpgradeManager a)
+    static void SetInstance(UpgradeManager value)
     {
-        instance = a; 
+        instance = value; 
     }
 
     public static UpgradeManager GetInstance()
@@ -52,32 +52,32 @@ public class UpgradeManager : MonoBehaviour
     }
 
     #region COMMON FUNC
-    bool ApplyPack(string a, RoarCar b)
+    bool ApplyPack(string packName, RoarCar car)
     {
-        if (upgradePacks.ContainsKey(a))
+        if (upgradePacks.ContainsKey(packName))
         {
-            upgradePacks[a].귤(b);
+            upgradePacks[packName].귤(car);
             return true;
         }
         return false;
     }
 
-    public bool BuyPack(string a, RoarCar b)
+    public bool BuyPack(string packName, RoarCar car)
     {
-        if (upgradePacks.ContainsKey(a))
+        if (upgradePacks.ContainsKey(packName))
         {
-            CarUpgradePack pack = upgradePacks[a];
+            CarUpgradePack pack = upgradePacks[packName];
             // Buying needs money at least equal to the price; equal money leaves exactly zero.
             if (GameSettings.GetMoney() >= pack.acj)
             {
-                pack.귤(b);
+                pack.귤(car);
                 GameSettings.SetMoney(GameSettings.GetMoney() - pack.acj);                
 
                 // The owned list stays free of duplicates, so buying the same pack again charges
                 // again without adding a second entry.
-                if (!GameSettings.GetOwnedItems().Contains(a))
+                if (!GameSettings.GetOwnedItems().Contains(packName))
                 {
-                    GameSettings.GetOwnedItems().Add(a);
+                    GameSettings.GetOwnedItems().Add(packName);
                 }
                 return true;
             }
@@ -86,15 +86,15 @@ public class UpgradeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Prefix match on the name, so car "A" also matches packs of car "AB". An a longer than a key
-    /// never matches that key.
+    /// Prefix match on the name, so car "A" also matches packs of car "AB". A car name longer than
+    /// a key never matches that key.
     /// </summary>
-    List<string> GetOwnedPacks(string a)
+    List<string> GetOwnedPacks(string carName)
     {        
         List<string> result = new List<string>();
         foreach (string Key in GameSettings.GetOwnedItems())
         {
-            if (String.Compare(a, 0, Key, 0, a.Length) == 0)
+            if (String.Compare(carName, 0, Key, 0, carName.Length) == 0)
             {
                 result.Add(Key);
             }
@@ -105,12 +105,12 @@ public class UpgradeManager : MonoBehaviour
         return result;
     }
 
-    List<string> GetAvailablePacks(string a)
+    List<string> GetAvailablePacks(string carName)
     {
         List<string> result = new List<string>();
         foreach (string Key in upgradePacks.Keys)
         {
-            if (String.Compare(a, 0, Key, 0, a.Length) == 0)
+            if (String.Compare(carName, 0, Key, 0, carName.Length) == 0)
             {
                 result.Add(Key);
             }
@@ -122,30 +122,30 @@ public class UpgradeManager : MonoBehaviour
     #endregion
 
     #region car click func
-    public void ApplyOwnedPacks(RoarCar a)
+    public void ApplyOwnedPacks(RoarCar car)
     {
-        List<string> owned = GetOwnedPacks(a.name);        
+        List<string> owned = GetOwnedPacks(car.name);        
 
         foreach (string Key in owned)
         {
-            ApplyPack(Key, a);
+            ApplyPack(Key, car);
         }
     }
 
-    public bool GetNextPack(string a, EnUpgradeType b, ref string c)
+    public bool GetNextPack(string carName, EnUpgradeType type, ref string nextPack)
     {        
-        List<string> owned = GetOwnedPacks(a);
-        List<string> available = GetAvailablePacks(a);
+        List<string> owned = GetOwnedPacks(carName);
+        List<string> available = GetAvailablePacks(carName);
                 
-        string typeName = b.ToString();
-        // Returns the first unowned pack by name whose name contains the type name; c is left
-        // unchanged when none is found.
+        string typeName = type.ToString();
+        // Returns the first unowned pack by name whose name contains the type name; nextPack is
+        // left unchanged when none is found.
         for (int i = 0; i < available.Count; i++)
         {
             string packName = available[i];
             if (packName.Contains(typeName) && !owned.Contains(packName))
             {
-                c = packName;
+                nextPack = packName;
                 return true;
             }            
         }
@@ -153,11 +153,11 @@ public class UpgradeManager : MonoBehaviour
     }
     #endregion
 
-    public int GetPackPrice(string a)
+    public int GetPackPrice(string packName)
     {
-        if (upgradePacks.ContainsKey(a))
+        if (upgradePacks.ContainsKey(packName))
         {
-            CarUpgradePack pack = upgradePacks[a];
+            CarUpgradePack pack = upgradePacks[packName];
             return pack.acj;
         }
         // Unknown packs cost 0, the same as a free pack.

@@ -8,13 +8,13 @@ namespace 귤
     public interface 궽
     {
         void 그();
-        void 귤(귱 a);
-        void 귤(귵 a);
+        void 귤(귱 handler);
+        void 귤(귵 handler);
         귚 긔();
         List<귚> 긖();
-        void 귤(bool a, 귿 b, byte c);
-        void 귤(uint a);
-        void 궼(uint a);
-        귚 금(string a);
+        void 귤(bool reliable, 귿 message, byte viewId);
+        void 귤(uint matchId);
+        void 궼(uint matchId);
+        귚 금(string sender);
     }
 }

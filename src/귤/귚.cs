@@ -8,10 +8,10 @@ namespace 귤
         public readonly string id;
         readonly bool isLocal;
 
-        public 귚(string a, bool b)
+        public 귚(string id, bool isLocal)
         {
-            id = a;
-            isLocal = b;
+            this.id = id;
+            this.isLocal = isLocal;
         }
 
         /// <summary>

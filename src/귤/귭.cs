@@ -25,14 +25,14 @@ namespace 귤
             service.MessageReceived += OnReceived;
         }
 
-        public void 귤(귱 a)
+        public void 귤(귱 handler)
         {
-            onConnected = a;
+            onConnected = handler;
         }
 
-        public void 귤(귵 a)
+        public void 귤(귵 handler)
         {
-            onMessage = a;
+            onMessage = handler;
         }
 
         public 귚 긔()
@@ -45,29 +45,29 @@ namespace 귤
             return peers;
         }
 
-        public void 귤(uint a)
+        public void 귤(uint matchId)
         {
-            service.CreateRoom(a);
+            service.CreateRoom(matchId);
         }
 
-        public void 궼(uint a)
+        public void 궼(uint matchId)
         {
-            service.JoinRoom(a);
+            service.JoinRoom(matchId);
         }
 
-        public 귚 금(string a)
+        public 귚 금(string sender)
         {
-            return peers.Find(peer => peer.id == a);
+            return peers.Find(peer => peer.id == sender);
         }
 
-        public void 귤(bool a, 귿 b, byte c)
+        public void 귤(bool reliable, 귿 message, byte viewId)
         {
-            byte[] body = CommonUtil.StructToBytes(b);
+            byte[] body = CommonUtil.StructToBytes(message);
             byte[] data = new byte[body.Length + 2];
-            data[0] = b.귤();
-            data[1] = c;
+            data[0] = message.귤();
+            data[1] = viewId;
             body.CopyTo(data, 2);
-            service.SendToAll(a, data);
+            service.SendToAll(reliable, data);
         }
 
         void OnConnected(bool connected)

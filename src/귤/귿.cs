@@ -11,9 +11,9 @@ namespace 귤
         byte 귤();
     }
 
-    public delegate void 귱(bool a);
-    public delegate void 귵(bool a, string b, 귿 c);
-    public delegate void 긋(bool a, string b, 귿 c);
+    public delegate void 귱(bool connected);
+    public delegate void 귵(bool reliable, string sender, 귿 message);
+    public delegate void 긋(bool reliable, string sender, 귿 message);
 
     /// <summary>The player's vehicle.</summary>
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]

@@ -22,14 +22,14 @@ namespace 귤
             return instance;
         }
 
-        public void 귤(RtmView a)
+        public void 귤(RtmView view)
         {
-            views[a.GetViewId()] = a;
+            views[view.GetViewId()] = view;
         }
 
-        public void 귤(bool a, 긑 b, byte c)
+        public void 귤(bool reliable, 긑 data, byte viewId)
         {
-            NetworkSession.GetClient().귤(a, b, c);
+            NetworkSession.GetClient().귤(reliable, data, viewId);
         }
 
         public void Dispatch(bool reliable, string sender, 귿 message, byte viewId)

@@ -12,46 +12,46 @@ namespace 귤
     {
         const char ListSeparator = ',';
 
-        static public int 귤(string a, int b)
+        static public int 귤(string text, int fallback)
         {
             int value;
-            return int.TryParse(a, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : b;
+            return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : fallback;
         }
 
-        static public float 귤(string a, float b)
+        static public float 귤(string text, float fallback)
         {
             float value;
-            return float.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : b;
+            return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : fallback;
         }
 
-        static public string 귤(string a, string b)
+        static public string 귤(string text, string fallback)
         {
-            return String.IsNullOrEmpty(a) ? b : a;
+            return String.IsNullOrEmpty(text) ? fallback : text;
         }
 
-        static public List<string> 금(string a)
+        static public List<string> 금(string text)
         {
-            return new List<string>(a.Split(ListSeparator, StringSplitOptions.RemoveEmptyEntries));
+            return new List<string>(text.Split(ListSeparator, StringSplitOptions.RemoveEmptyEntries));
         }
 
-        static public string 귤(int a)
+        static public string 귤(int value)
         {
-            return a.ToString(CultureInfo.InvariantCulture);
+            return value.ToString(CultureInfo.InvariantCulture);
         }
 
-        static public string 귤(float a)
+        static public string 귤(float value)
         {
-            return a.ToString(CultureInfo.InvariantCulture);
+            return value.ToString(CultureInfo.InvariantCulture);
         }
 
-        static public string 귤(string a)
+        static public string 귤(string value)
         {
-            return a;
+            return value;
         }
 
-        static public string 귤(List<string> a)
+        static public string 귤(List<string> values)
         {
-            return String.Join(ListSeparator, a);
+            return String.Join(ListSeparator, values);
         }
     }
 }
