@@ -128,7 +128,7 @@ public class RtmPlayerSync : MonoBehaviour
             Mathf.Abs(a.귲 - b.귲) < 0.1f &&
             Mathf.Abs(a.긥 - b.긥) < 0.1f &&
             Mathf.Abs(a.귒 - b.귒) < 0.1f &&
-            a.ayt == b.ayt;
+            a.flags == b.flags;
     }
 
     /// <summary>
@@ -161,7 +161,7 @@ public class RtmPlayerSync : MonoBehaviour
             rotation = vehicleControl.bar.transform.localEulerAngles;
 
         귤.긑 data = new 귤.긑();
-        data.ays = GameManager.귤().긎();
+        data.raceTime = GameManager.귤().긎();
         data.궼 = position.x;
         data.금 = position.y;
         data.긜 = position.z;
@@ -170,7 +170,7 @@ public class RtmPlayerSync : MonoBehaviour
         data.긥 = rotation.z;
         // The gauge is read through the same local/remote switch, so it is the local value here.
         data.귒 = GetGaugeValue();
-        data.ayt = (int)GetFlags();
+        data.flags = (int)GetFlags();
 
         return data;
     }
@@ -189,9 +189,9 @@ public class RtmPlayerSync : MonoBehaviour
         targetRotation = Quaternion.Euler(rotation);
         startRotation = cachedTransform.localRotation;
 
-        receivedFlags = (EnRtmPlayerSyncFlag)data.ayt;
+        receivedFlags = (EnRtmPlayerSyncFlag)data.flags;
         receivedGauge = data.귒;
-        receivedTime = data.ays;
+        receivedTime = data.raceTime;
     }
 
     EnRtmPlayerSyncFlag GetFlags()

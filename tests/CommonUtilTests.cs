@@ -25,8 +25,8 @@ public class CommonUtilTests
     public void StructRoundTripsThroughBytes()
     {
         object copy = new 궻();
-        CommonUtil.BytesToStruct(CommonUtil.StructToBytes(new 궻 { ayo = "moto4", 궼 = 7 }), ref copy);
-        Assert.Equal("moto4", ((궻)copy).ayo);
+        CommonUtil.BytesToStruct(CommonUtil.StructToBytes(new 궻 { vehicle = "moto4", 궼 = 7 }), ref copy);
+        Assert.Equal("moto4", ((궻)copy).vehicle);
         Assert.Equal(7, ((궻)copy).궼);
     }
 

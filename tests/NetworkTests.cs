@@ -17,7 +17,7 @@ public class NetworkTests : SceneTest
     {
         NetworkSession.Initialize();
         other.그();
-        other.귤(new 귱(connected => other.귤(true, new 긱 { ayv = "Rival" }, 255)));
+        other.귤(new 귱(connected => other.귤(true, new 긱 { name = "Rival" }, 255)));
         other.귤(new 귵((reliable, sender, message) => inbox.Add(message)));
         uint match = ++lastMatch;
         NetworkSession.CreateMatch(match);
@@ -35,7 +35,7 @@ public class NetworkTests : SceneTest
         Assert.Equal(NetworkSession.GetLocalPeer().id, other.긖()[0].id);
         Assert.False(other.긖()[0].금());
         Assert.Equal("Rival", NetworkSession.GetRemoteName());
-        Assert.Equal(GameSettings.GetPlayerName(), ((긱)inbox[0]).ayv);
+        Assert.Equal(GameSettings.GetPlayerName(), ((긱)inbox[0]).name);
 
         bool? joined = null;
         귭 stranger = new 귭();
@@ -58,18 +58,18 @@ public class NetworkTests : SceneTest
         NetworkSession.SendGameEvent(7);
         NetworkSession.SendValue(9);
         NetworkSession.SendState(new 귟());
-        Assert.Equal("moto4", ((궻)inbox[0]).ayo);
-        Assert.Equal(new 긤 { ayq = 1, 궼 = 1 }, inbox[1]);
+        Assert.Equal("moto4", ((궻)inbox[0]).vehicle);
+        Assert.Equal(new 긤 { command = 1, 궼 = 1 }, inbox[1]);
         Assert.Equal(1.5f, BitConverter.Int32BitsToSingle(((긤)inbox[2]).궼));
-        Assert.Equal(new 긤 { ayq = 3, 궼 = 7 }, inbox[3]);
-        Assert.Equal(new 긤 { ayq = 4, 궼 = 9 }, inbox[4]);
+        Assert.Equal(new 긤 { command = 3, 궼 = 7 }, inbox[3]);
+        Assert.Equal(new 긤 { command = 4, 궼 = 9 }, inbox[4]);
         Assert.IsType<귟>(inbox[5]);
 
-        other.귤(true, new 궻 { ayo = "car9", 궼 = 1 }, 255);
-        other.귤(true, new 긤 { ayq = 1, 궼 = 1 }, 255);
-        other.귤(true, new 긤 { ayq = 2, 궼 = BitConverter.SingleToInt32Bits(61.37f) }, 255);
-        other.귤(true, new 긤 { ayq = 3, 궼 = 5 }, 255);
-        other.귤(true, new 긤 { ayq = 4, 궼 = 11 }, 255);
+        other.귤(true, new 궻 { vehicle = "car9", 궼 = 1 }, 255);
+        other.귤(true, new 긤 { command = 1, 궼 = 1 }, 255);
+        other.귤(true, new 긤 { command = 2, 궼 = BitConverter.SingleToInt32Bits(61.37f) }, 255);
+        other.귤(true, new 긤 { command = 3, 궼 = 5 }, 255);
+        other.귤(true, new 긤 { command = 4, 궼 = 11 }, 255);
         other.귤(true, new 귟(), 255);
         Assert.Equal("car9", NetworkSession.GetRemoteVehicle());
         Assert.True(NetworkSession.IsRemoteVehicleReceived());
@@ -93,9 +93,9 @@ public class NetworkTests : SceneTest
     [Fact]
     public void MessageFromUnknownSenderIsDropped()
     {
-        other.귤(true, new 궻 { ayo = "car9", 궼 = 1 }, 255);
+        other.귤(true, new 궻 { vehicle = "car9", 궼 = 1 }, 255);
         typeof(NetworkSession).GetMethod("OnMessage", BindingFlags.NonPublic | BindingFlags.Static)
-            .Invoke(null, new object[] { true, "stranger", new 궻 { ayo = "car3", 궼 = 1 } });
+            .Invoke(null, new object[] { true, "stranger", new 궻 { vehicle = "car3", 궼 = 1 } });
         Assert.Equal("car9", NetworkSession.GetRemoteVehicle());
     }
 
@@ -144,7 +144,7 @@ public class NetworkTests : SceneTest
         Assert.Equal(10f, copySync.GetGaugeValue());
         Assert.True(copySync.GetRaceTime() > 0.5f);
 
-        copyView.DispatchSync(false, "x", new 긤 { ayq = 1 });
+        copyView.DispatchSync(false, "x", new 긤 { command = 1 });
         UnityEngine.Object.Destroy(copySync);
         copyView.DispatchSync(false, "x", new 긑());
         Assert.True(copySync.HasFlag(RtmPlayerSync.EnRtmPlayerSyncFlag.LIGHT));

@@ -64,7 +64,7 @@ public static class NetworkSession
 			// The player name is sent on every successful connection.
 			긱 message;
 			message = new 긱();
-			message.ayv = GameSettings.GetPlayerName();
+			message.name = GameSettings.GetPlayerName();
 			client.귤(true, message, 255);
 		}
 	}
@@ -213,7 +213,7 @@ public static class NetworkSession
 			message = new 긤();
 			// Command code 1 means ready. Codes 2, 3 and 4 carry the result time, a game event and
 			// a value, and HandleCommandMessage must use the same numbers.
-			message.ayq = 1;
+			message.command = 1;
 			message.궼 = 1;
 			GetClient().귤(true, message, 255);
 		}
@@ -230,7 +230,7 @@ public static class NetworkSession
 			int val = BitConverter.ToInt32(bytes, 0);
 			긤 message;
 			message = new 긤();
-			message.ayq = 2;
+			message.command = 2;
 			message.궼 = val;
 			GetClient().귤(true, message, 255);
 			SetRemoteReady( GameManager.귤().귌() );
@@ -243,7 +243,7 @@ public static class NetworkSession
 		{
 			궻 message;
 			message = new 궻();
-			message.ayo = GameSettings.GetSelectedVehicle();
+			message.vehicle = GameSettings.GetSelectedVehicle();
 			message.궼 = 1;
 			GetClient().귤(true, message, 255);
 		}
@@ -259,7 +259,7 @@ public static class NetworkSession
 	{
 		긤 message;
 		message = new 긤();
-		message.ayq = 3;
+		message.command = 3;
 		message.궼 = value;
 		GetClient().귤(true, message, 255);
 	}
@@ -268,7 +268,7 @@ public static class NetworkSession
 	{
 		긤 message;
 		message = new 긤();
-		message.ayq = 4;
+		message.command = 4;
 		message.궼 = value;
 		GetClient().귤(true, message, 255);
 	}
@@ -341,7 +341,7 @@ public static class NetworkSession
 			return;
 		}
 		SetRemoteVehicleReceived(1 == message.궼);
-		SetRemoteVehicle(message.ayo);
+		SetRemoteVehicle(message.vehicle);
 	}
 	
 	private static void HandleCommandMessage(string sender, 긤 message)
@@ -351,11 +351,11 @@ public static class NetworkSession
 		{
 			return;
 		}
-		if(1 == message.ayq)
+		if(1 == message.command)
 		{
 			SetRemoteReady(1 == message.궼);
 		}
-		else if(2 == message.ayq)
+		else if(2 == message.command)
 		{
 			int val = message.궼;
 			byte[] bytes = BitConverter.GetBytes(val);
@@ -363,14 +363,14 @@ public static class NetworkSession
 			// use the same byte order.
 			SetRemoteTime(BitConverter.ToSingle(bytes, 0));
 		}
-		else if(3 == message.ayq)
+		else if(3 == message.command)
 		{
 			if(null != GameManager.귤())
 			{
 				GameManager.귤().금(message.궼);
 			}
 		}
-		else if(4 == message.ayq)
+		else if(4 == message.command)
 		{
 			SetRemoteValue(message.궼);
 		}
@@ -379,7 +379,7 @@ public static class NetworkSession
 	private static void HandleNameMessage(string sender, 긱 message)
 	{
 		// Unlike the other handlers, this one stores the name without looking up the sender.
-		SetRemoteName(message.ayv);
+		SetRemoteName(message.name);
 	}
 	
 	public enum MatchMode

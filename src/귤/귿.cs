@@ -20,17 +20,17 @@ namespace 귤
     public struct 궻 : 귿
     {
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
-        public string ayo;
+        public string vehicle;
         public int 궼;
 
         public byte 귤() { return 1; }
     }
 
-    /// <summary>A command: ayq is the code, 궼 its value.</summary>
+    /// <summary>A command: its code, and its value in 궼.</summary>
     [StructLayout(LayoutKind.Sequential)]
     public struct 긤 : 귿
     {
-        public int ayq;
+        public int command;
         public int 궼;
 
         public byte 귤() { return 2; }
@@ -40,7 +40,7 @@ namespace 귤
     [StructLayout(LayoutKind.Sequential)]
     public struct 긑 : 귿
     {
-        public float ays;
+        public float raceTime;
         public float 궼;
         public float 금;
         public float 긜;
@@ -48,7 +48,7 @@ namespace 귤
         public float 귲;
         public float 긥;
         public float 귒;
-        public int ayt;
+        public int flags;
 
         public byte 귤() { return 3; }
     }
@@ -58,7 +58,7 @@ namespace 귤
     public struct 긱 : 귿
     {
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
-        public string ayv;
+        public string name;
 
         public byte 귤() { return 4; }
     }
