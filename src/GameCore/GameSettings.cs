@@ -10,10 +10,6 @@ namespace GameCore
 /// </summary>
 public static class GameSettings
 {
-	/// <summary>
-	/// The constructor and ResetToDefaults use literals instead of these constants, so both must be
-	/// kept in step with them.
-	/// </summary>
 	public const float DefaultSoundVolume = 1f;
 	public const float DefaultMusicVolume = 1f;
 	public const bool DefaultFirstLaunch = true;
@@ -61,24 +57,24 @@ public static class GameSettings
 	/// </summary>
 	static GameSettings()
 	{
-		SetSoundVolume(1f);
-		SetMusicVolume(1f);
-		SetFirstLaunch(true);
-		SetAlternateControls(false);
+		SetSoundVolume(DefaultSoundVolume);
+		SetMusicVolume(DefaultMusicVolume);
+		SetFirstLaunch(DefaultFirstLaunch);
+		SetAlternateControls(DefaultAlternateControls);
 		SetMoney(36363636);
-		SetSelectedVehicle("moto4");
-		SetPlayerName("Player");
-		SetEffectsEnabled(true);
+		SetSelectedVehicle(DefaultVehicle);
+		SetPlayerName(DefaultPlayerName);
+		SetEffectsEnabled(DefaultEffectsEnabled);
 		SetRating(0);
 		SetRaceCount(0);
-		SetSelectedTrack(-1);
+		SetSelectedTrack(DefaultSelectedTrack);
 		SetOwnedVehicles(new List<string>());
 		SetOwnedItems(new List<string>());
 		Load();
 		// Ensures the starter vehicle is always owned, even when the saved list omits it.
-		if(false == GetOwnedVehicles().Contains("moto4"))
+		if(false == GetOwnedVehicles().Contains(DefaultVehicle))
 		{
-			GetOwnedVehicles().Add("moto4");
+			GetOwnedVehicles().Add(DefaultVehicle);
 		}
 	}
 	
@@ -237,20 +233,20 @@ public static class GameSettings
 	/// </summary>
 	public static void ResetToDefaults()
 	{
-		SetSoundVolume(1f);
-		SetMusicVolume(1f);
-		SetFirstLaunch(true);
+		SetSoundVolume(DefaultSoundVolume);
+		SetMusicVolume(DefaultMusicVolume);
+		SetFirstLaunch(DefaultFirstLaunch);
 		SetMoney(36363636);
-		SetSelectedVehicle("moto4");
-		SetPlayerName("Player");
+		SetSelectedVehicle(DefaultVehicle);
+		SetPlayerName(DefaultPlayerName);
 		SetRating(0);
 		SetRaceCount(0);
-		SetSelectedTrack(-1);
+		SetSelectedTrack(DefaultSelectedTrack);
 		SetOwnedVehicles(new List<string>());
 		SetOwnedItems(new List<string>());
-		if(false == GetOwnedVehicles().Contains("moto4"))
+		if(false == GetOwnedVehicles().Contains(DefaultVehicle))
 		{
-			GetOwnedVehicles().Add("moto4");
+			GetOwnedVehicles().Add(DefaultVehicle);
 		}
 	}
 	
@@ -266,9 +262,9 @@ public static class GameSettings
 		// Every value is stored as a string, and each read passes its own fallback alongside the
 		// stored text.
 		string soundText = PlayerPrefs.GetString(GameSettings.KeySoundVolume);
-		SetSoundVolume( 길.귤(soundText, 1f) );
+		SetSoundVolume( 길.귤(soundText, DefaultSoundVolume) );
 		string musicText = PlayerPrefs.GetString(GameSettings.KeyMusicVolume);
-		SetMusicVolume( 길.귤(musicText, 1f) );
+		SetMusicVolume( 길.귤(musicText, DefaultMusicVolume) );
 		string vehiclesText = PlayerPrefs.GetString(GameSettings.KeyOwnedVehicles);
 		SetOwnedVehicles( 길.금(vehiclesText) );
 		string itemsText = PlayerPrefs.GetString(GameSettings.KeyOwnedItems);
@@ -284,7 +280,7 @@ public static class GameSettings
 		string raceCountText = PlayerPrefs.GetString(GameSettings.KeyRaceCount);
 		SetRaceCount( 길.귤(raceCountText, 0) );
 		string trackText = PlayerPrefs.GetString(GameSettings.KeySelectedTrack);
-		SetSelectedTrack( 길.귤(trackText, -1) );
+		SetSelectedTrack( 길.귤(trackText, DefaultSelectedTrack) );
 		string firstLaunchText = PlayerPrefs.GetString(GameSettings.KeyFirstLaunch);
 		int firstLaunchValue = 길.귤(firstLaunchText, 1);
 		// Flags are stored as integers, and only 1 reads as true.
