@@ -65,7 +65,7 @@ public static class NetworkSession
 			긱 message;
 			message = new 긱();
 			message.name = GameSettings.GetPlayerName();
-			client.귤(true, message, 255);
+			client.귤(true, message, (byte)RtmView.EnRtmViewType.MAX);
 		}
 	}
 	
@@ -215,7 +215,7 @@ public static class NetworkSession
 			// a value, and HandleCommandMessage must use the same numbers.
 			message.command = 1;
 			message.궼 = 1;
-			GetClient().귤(true, message, 255);
+			GetClient().귤(true, message, (byte)RtmView.EnRtmViewType.MAX);
 		}
 	}
 
@@ -232,7 +232,7 @@ public static class NetworkSession
 			message = new 긤();
 			message.command = 2;
 			message.궼 = val;
-			GetClient().귤(true, message, 255);
+			GetClient().귤(true, message, (byte)RtmView.EnRtmViewType.MAX);
 			SetRemoteReady( GameManager.귤().귌() );
 		}
 	}
@@ -245,14 +245,14 @@ public static class NetworkSession
 			message = new 궻();
 			message.vehicle = GameSettings.GetSelectedVehicle();
 			message.궼 = 1;
-			GetClient().귤(true, message, 255);
+			GetClient().귤(true, message, (byte)RtmView.EnRtmViewType.MAX);
 		}
 	}
 	
 	public static void SendState(귟 state)
 	{
 		// Requires Initialize to have run, since this method has no client check.
-		GetClient().귤(true, state, 255);
+		GetClient().귤(true, state, (byte)RtmView.EnRtmViewType.MAX);
 	}
 	
 	public static void SendGameEvent(int value)
@@ -261,7 +261,7 @@ public static class NetworkSession
 		message = new 긤();
 		message.command = 3;
 		message.궼 = value;
-		GetClient().귤(true, message, 255);
+		GetClient().귤(true, message, (byte)RtmView.EnRtmViewType.MAX);
 	}
 
 	public static void SendValue(int value)
@@ -270,7 +270,7 @@ public static class NetworkSession
 		message = new 긤();
 		message.command = 4;
 		message.궼 = value;
-		GetClient().귤(true, message, 255);
+		GetClient().귤(true, message, (byte)RtmView.EnRtmViewType.MAX);
 	}
 	
 	/// <summary>

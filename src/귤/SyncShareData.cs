@@ -35,12 +35,12 @@ namespace 귤
                 {
                     String sKey = sToken[0];
                     String sVal = sToken[1];
-                    if (sKey == "5")
+                    if (sKey == GameSettings.KeyMoney)
                     {
                         money = 길.귤(sVal, 36363636);
                     }
 
-                    else if (sKey == "6")
+                    else if (sKey == GameSettings.KeyOwnedVehicles)
                     {
                         List<string> TempList = 길.금(sVal);
                         itemCount = TempList.Count;
@@ -61,24 +61,24 @@ namespace 귤
         {
             foreach (KeyValuePair<string, string> pair in values)
             {
-                if (pair.Key == "5")
+                if (pair.Key == GameSettings.KeyMoney)
                 {                    
                     GameSettings.SetMoney(길.귤(pair.Value, 36363636));
                 }
-                else if (pair.Key == "6")
+                else if (pair.Key == GameSettings.KeyOwnedVehicles)
                 {                    
                     GameSettings.SetOwnedVehicles(길.금(pair.Value));
                 }
-                else if (pair.Key == "7")
+                else if (pair.Key == GameSettings.KeyOwnedItems)
                 {
                     GameSettings.SetOwnedItems(길.금(pair.Value));
                 }
-                else if (pair.Key == "11")
+                else if (pair.Key == GameSettings.KeyRating)
                 {                    
                     GameSettings.SetRating(길.귤(pair.Value, 0));
                 }
 
-                else if (pair.Key == "13")
+                else if (pair.Key == GameSettings.KeyRaceCount)
                 {                    
                     GameSettings.SetRaceCount(길.귤(pair.Value, 0));
                 }
@@ -93,15 +93,15 @@ namespace 귤
                 
             // Keys must match those read in Apply. Key 5 is written without the second argument
             // passed when parsing.
-            builder.AppendFormat("{0}:{1}", "5", 길.귤(GameSettings.GetMoney()));
+            builder.AppendFormat("{0}:{1}", GameSettings.KeyMoney, 길.귤(GameSettings.GetMoney()));
             builder.Append("!");
-            builder.AppendFormat("{0}:{1}", "6", 길.귤(GameSettings.GetOwnedVehicles()));
+            builder.AppendFormat("{0}:{1}", GameSettings.KeyOwnedVehicles, 길.귤(GameSettings.GetOwnedVehicles()));
             builder.Append("!");
-            builder.AppendFormat("{0}:{1}", "7", 길.귤(GameSettings.GetOwnedItems()));
+            builder.AppendFormat("{0}:{1}", GameSettings.KeyOwnedItems, 길.귤(GameSettings.GetOwnedItems()));
             builder.Append("!");
-            builder.AppendFormat("{0}:{1}", "11", 길.귤(GameSettings.GetRating()));
+            builder.AppendFormat("{0}:{1}", GameSettings.KeyRating, 길.귤(GameSettings.GetRating()));
             builder.Append("!");
-            builder.AppendFormat("{0}:{1}", "13", 길.귤(GameSettings.GetRaceCount()));
+            builder.AppendFormat("{0}:{1}", GameSettings.KeyRaceCount, 길.귤(GameSettings.GetRaceCount()));
 
             String sTemp                         = builder.ToString();
             
