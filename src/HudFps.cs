@@ -31,7 +31,7 @@ public class HudFps : MonoBehaviour
 		{
 			// Shows the mean of the per-frame rates over the interval, not frames divided by
 			// elapsed time.
-			float fps = accumulatedFps / (float)frameCount;
+			float fps = accumulatedFps / frameCount;
 			string text = string.Format("{0:F2} FPS", fps);
 			label.text = text;
 			timeLeft = updateInterval;

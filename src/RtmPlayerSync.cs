@@ -243,7 +243,7 @@ public class RtmPlayerSync : MonoBehaviour
     public float GetRaceTime() 
     {
         if (null != netEntity && netEntity.isOwner)
-            return (GameManager.귤().긎());
+            return GameManager.귤().긎();
         return receivedTime;
     }
 

@@ -62,8 +62,7 @@ public static class NetworkSession
 				}
 			}
 			// The player name is sent on every successful connection.
-			긱 message;
-			message = new 긱();
+			긱 message = new 긱();
 			message.name = GameSettings.GetPlayerName();
 			client.귤(true, message, (byte)RtmView.EnRtmViewType.MAX);
 		}
@@ -209,8 +208,7 @@ public static class NetworkSession
 		if(null != GetClient())
 		{
 			SetLocalReady(true);
-			긤 message;
-			message = new 긤();
+			긤 message = new 긤();
 			// Command code 1 means ready. Codes 2, 3 and 4 carry the result time, a game event and
 			// a value, and HandleCommandMessage must use the same numbers.
 			message.command = 1;
@@ -228,8 +226,7 @@ public static class NetworkSession
 			// travels as 1069547520, and the receiving handler reverses this.
 			byte[] bytes = BitConverter.GetBytes(time);
 			int val = BitConverter.ToInt32(bytes, 0);
-			긤 message;
-			message = new 긤();
+			긤 message = new 긤();
 			message.command = 2;
 			message.궼 = val;
 			GetClient().귤(true, message, (byte)RtmView.EnRtmViewType.MAX);
@@ -241,8 +238,7 @@ public static class NetworkSession
 	{
 		if(null != GetClient())
 		{
-			궻 message;
-			message = new 궻();
+			궻 message = new 궻();
 			message.vehicle = GameSettings.GetSelectedVehicle();
 			message.궼 = 1;
 			GetClient().귤(true, message, (byte)RtmView.EnRtmViewType.MAX);
@@ -257,8 +253,7 @@ public static class NetworkSession
 	
 	public static void SendGameEvent(int value)
 	{
-		긤 message;
-		message = new 긤();
+		긤 message = new 긤();
 		message.command = 3;
 		message.궼 = value;
 		GetClient().귤(true, message, (byte)RtmView.EnRtmViewType.MAX);
@@ -266,8 +261,7 @@ public static class NetworkSession
 
 	public static void SendValue(int value)
 	{
-		긤 message;
-		message = new 긤();
+		긤 message = new 긤();
 		message.command = 4;
 		message.궼 = value;
 		GetClient().귤(true, message, (byte)RtmView.EnRtmViewType.MAX);

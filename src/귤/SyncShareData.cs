@@ -11,7 +11,7 @@ namespace 귤
     {
         static Dictionary<string, string> values = new Dictionary<string, string>();
 
-        static public int money          = 0    ;
+        static public int money = 0;
         static public int itemCount = 0;
         
         /// <summary>
@@ -42,15 +42,14 @@ namespace 귤
 
                     else if (sKey == GameSettings.KeyOwnedVehicles)
                     {
-                        List<string> TempList = 길.금(sVal);
-                        itemCount = TempList.Count;
+                        itemCount = 길.금(sVal).Count;
                     }
 
                     values.Add(sKey, sVal);
                 }
             }
 
-            return       true;
+            return true;
         }
 
         /// <summary>
@@ -88,7 +87,7 @@ namespace 귤
 
         static public byte[] Serialize()
         {
-            StringBuilder   builder = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
 
                 
             // Keys must match those read in Apply. Key 5 is written without the second argument
@@ -103,9 +102,7 @@ namespace 귤
             builder.Append("!");
             builder.AppendFormat("{0}:{1}", GameSettings.KeyRaceCount, 길.귤(GameSettings.GetRaceCount()));
 
-            String sTemp                         = builder.ToString();
-            
-            return System.Text.Encoding.UTF8.GetBytes(sTemp);
+            return System.Text.Encoding.UTF8.GetBytes(builder.ToString());
         }
     }    
 }
