@@ -90,7 +90,7 @@ namespace 귤
             StringBuilder builder = new StringBuilder();
 
                 
-            // Keys must match those read in Apply. Key 5 is written without the second argument
+            // Keys must match those read in Apply. The money is written without the fallback
             // passed when parsing.
             builder.AppendFormat("{0}:{1}", GameSettings.KeyMoney, 길.귤(GameSettings.GetMoney()));
             builder.Append("!");
